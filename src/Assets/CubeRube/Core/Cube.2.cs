@@ -1,3 +1,4 @@
+using Assets.CubeRube.Model;
 using UnityEngine;
 
 namespace Assets.CubeRube.Core
@@ -8,14 +9,14 @@ namespace Assets.CubeRube.Core
 	[System.Serializable]
 	public struct CubeData
 	{
-		public GameObject CubeObject;
-		public Transform CubeTransform;
+		public GameObject Go;
+		public Transform Tr;
 		public int MfIndex;
 		public Vector3 StartPosition;
 		public Int3 ArrayIndex;
 	}
 
-	public struct Rotation
+	public struct Rq
 	{
 		public Int3 From;
 		public Int3 To;

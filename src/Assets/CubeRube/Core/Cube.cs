@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.CubeRube.Core;
+using Assets.CubeRube.Model;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace
@@ -22,6 +23,7 @@ namespace Assets.CubeRube.Core
         public static CubeData[,,] Data;
 
         public static readonly Queue<Rq> RQueue = new Queue<Rq>();
+        public static readonly List<Rq> UndoList = new List<Rq>();
 
         private static float _tangle;
         private static readonly Camera Camera;

@@ -1,0 +1,10 @@
+public static class Enums
+{
+    public enum ScreenState
+    {
+        StartScreen,
+        ChooseScreen,
+        GameScreen,
+        ShareMenu
+    }
+}
