@@ -96,7 +96,7 @@ public static class Host
 
     public static void Frames(int count)
     {
-        for (int i = 0; i < count && !Quit; i++)
+        for (int i = 0; i < count; i++)
             Engine.Frame();
     }
 
