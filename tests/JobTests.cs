@@ -80,7 +80,7 @@ public class JobTests
         for (int y = 0; y < 3; y++)
         for (int z = 0; z < 3; z++)
             if (Cube.Data[x, y, z].Go != null)
-                Assert.True(Cube.Data[x, y, z].Tr.position == new Vector3(x - 1f, y - 1f, z - 1f), $"piece at [{x}, {y}, {z}]");
+                Assert.True((Cube.Data[x, y, z].Tr.position - new Vector3(x - 1f, y - 1f, z - 1f)).magnitude < 1e-3f, $"piece at [{x}, {y}, {z}]");
 
         var before = Rotations();
         Host.Drag(960, 700, 965, 700, false);

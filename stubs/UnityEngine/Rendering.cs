@@ -59,7 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextureFormat { RGB24, RGBA32 }
+    public enum TextureFormat { RGB24 }
 
     public class Texture2D : Object
     {
