@@ -72,21 +72,29 @@ public static class Host
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var numbers = words.Skip(1).Select(w => float.TryParse(w, out var f) ? f : float.NaN).ToArray();
         var command = words.FirstOrDefault();
+        Action action;
         if (command == "tap" && words.Length == 2 && Buttons.TryGetValue(words[1], out var button))
-        {
-            button();
-            Frames(1);
-        }
+            action = () => { button(); Frames(1); };
         else if ((command == "drag" || command == "swipe") && numbers.Length == 4 && !numbers.Any(float.IsNaN))
-            Drag(numbers[0], numbers[1], numbers[2], numbers[3], command == "swipe");
+            action = () => Drag(numbers[0], numbers[1], numbers[2], numbers[3], command == "swipe");
         else if (command == "escape" && words.Length == 1)
-            Escape();
+            action = Escape;
         else if (command == "wait" && words.Length == 2 && int.TryParse(words[1], out var n) && n >= 0)
-            Frames(n);
+            action = () => Frames(n);
         else
         {
             Console.WriteLine(Usage);
             return false;
+        }
+        try
+        {
+            action();
+        }
+        catch (Exception e)
+        {
+            // As Unity does, a script's exception is logged and the game goes on.
+            e = e.GetBaseException();
+            Console.WriteLine(e.GetType().Name + ": " + e.Message);
         }
         Console.WriteLine(Status());
         return true;
