@@ -66,8 +66,8 @@ public static class Host
         return main;
     }
 
-    /// <summary>Runs one command and prints the state after it; false for a command it does not know.</summary>
-    public static bool Run(string line)
+    /// <summary>Runs one command and prints the state after it, or the usage for a command it does not know.</summary>
+    public static void Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var numbers = words.Skip(1).Select(w => float.TryParse(w, out var f) ? f : float.NaN).ToArray();
@@ -84,7 +84,7 @@ public static class Host
         else
         {
             Console.WriteLine(Usage);
-            return false;
+            return;
         }
         try
         {
@@ -97,7 +97,6 @@ public static class Host
             Console.WriteLine(e.GetType().Name + ": " + e.Message);
         }
         Console.WriteLine(Status());
-        return true;
     }
 
     public static void Tap(string label) => Buttons[label]();
