@@ -148,6 +148,9 @@ public class MainController : MonoBehaviour {
         float shareWidth = Screen.height, shareHeight = Screen.height;
 
 
+        // The last screenshot is released before the next one takes its place.
+        if (tex != null)
+            Destroy(tex);
         tex = new Texture2D((int)shareWidth, (int)shareHeight, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect((Screen.width - shareWidth) / 2, 0, (int)shareWidth, (int)shareHeight), 0, 0);
         tex.Apply();

@@ -44,6 +44,7 @@ public class JobTests
         foreach (var (label, size, count) in new[] { ("2x2", 2, 8), ("3x3", 3, 26), ("4x4", 4, 56) })
         {
             Host.Tap(label);
+            Assert.Empty(Cube.UndoList);
             Assert.Equal(size, Cube.Size);
             Assert.Equal(count, CombinedCube.Cmb.Length);
             Assert.Equal(size * 10, Cube.RQueue.Count);
@@ -114,9 +115,12 @@ public class JobTests
         var shuffle = Cube.RQueue.ToArray();
         Scene.RunUntil(() => Cube.RQueue.Count == 0, 20 * 8);
 
+        // A full circle of one layer leaves its pieces where they were, their rotations negated.
+        for (int i = 0; i < 4; i++)
+            Cube.Rotate(shuffle[0].From, shuffle[0].Axis);
         foreach (var turn in shuffle.Reverse())
             Cube.Rotate(turn.From, -turn.Axis);
-        Scene.RunUntil(() => _scene.Main.currentScreen == Enums.ScreenState.ShareMenu, 20 * 40);
+        Scene.RunUntil(() => _scene.Main.currentScreen == Enums.ScreenState.ShareMenu, 24 * 40);
 
         Assert.True(_scene.Main.shareMenu.activeSelf);
         var time = Cube.PlayTime;

@@ -73,12 +73,15 @@ namespace UnityEngine
             return v + t * q.w + Cross(u, t);
         }
 
+        public const float kEpsilon = 1e-6f;
+
+        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+
         /// <summary>
-        /// The same orientation within float tolerance; q and -q are one orientation, as a piece
-        /// shows after a full turn.
+        /// Equal within float tolerance and of the same sign: q and -q, one orientation, as a piece
+        /// shows after a full turn, are not equal.
         /// </summary>
-        public static bool operator ==(Quaternion a, Quaternion b) =>
-            Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 1f - 1e-6f;
+        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - kEpsilon;
         public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
         public override bool Equals(object o) => o is Quaternion q && this == q;
         public override int GetHashCode() => 0;

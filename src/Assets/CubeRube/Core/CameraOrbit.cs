@@ -115,7 +115,7 @@ namespace Assets.CubeRube.Core
                         transform.RotateAround(Vector3.zero, transform.up, _x);
                         transform.RotateAround(Vector3.zero, transform.right, _y);
                     }
-                    else if (firstTouch.phase == TouchPhase.Ended)
+                    else if (firstTouch.phase == TouchPhase.Ended || firstTouch.phase == TouchPhase.Canceled)
                     {
                         MainController.GetInstance().moveCamera = false;
                     }

@@ -79,6 +79,7 @@ namespace Assets.CubeRube.Core
                         if (x > 0 && x < Size-1 && y > 0 && y < Size-1 && z > 0 && z < Size-1)
                             continue;
 
+                        UnityEngine.Object.Destroy(Data[x, y, z].Go.GetComponent<MeshFilter>().sharedMesh);
                         UnityEngine.Object.Destroy(Data[x, y, z].Go);
                     }
                     
@@ -314,6 +315,9 @@ namespace Assets.CubeRube.Core
             
             Vector3 axis = new Vector3();
 
+            // Set before the turns are queued, so Rotate keeps them out of the undo history; Step
+            // clears it once the queue drains, then resets the play time.
+            IsShufle = true;
             for (int i = 0; i < count; i++)
             {
                 // Range with int bounds excludes the upper bound, so the result is 0, 1 or 2.
@@ -339,9 +343,6 @@ namespace Assets.CubeRube.Core
                     UnityEngine.Random.Range(0, Size)),
                     axis);
             }
-            // Set after all turns are queued; Step clears it once the queue drains, then resets
-            // the play time.
-            IsShufle = true;
             IsShuffled = true;
         }
 
@@ -399,7 +400,9 @@ namespace Assets.CubeRube.Core
                 }
                 else
                 {
-                    if (d.Tr.rotation != Data[x, y, z].Tr.rotation)
+                    // q and -q are one orientation, as after a full circle of a layer, so the dot
+                    // product is taken either sign.
+                    if (Mathf.Abs(Quaternion.Dot(d.Tr.rotation, Data[x, y, z].Tr.rotation)) <= 1f - Quaternion.kEpsilon)
                     {
                         isSolved = false;
                         // Breaks only the inner z loop; isSolved stays false, so the result is

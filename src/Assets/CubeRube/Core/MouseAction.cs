@@ -78,6 +78,10 @@ namespace Assets.CubeRube.Core
                         _axis = Vector3.zero;
                     }
                 }
+                else if (myTouch.phase == TouchPhase.Canceled)
+                {// a cancelled touch turns nothing
+                    moveCube = false;
+                }
             }
             else
             {
