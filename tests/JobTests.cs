@@ -15,7 +15,7 @@ public class JobTests
     public JobTests(Scene scene) => _scene = scene;
 
     private static Quaternion[] Rotations() =>
-        Cube.Data.Cast<CubeData>().Where(d => d.Go != null).Select(d => d.Tr.rotation).ToArray();
+        Cube.Data.Cast<CubeData>().Where(d => d.CubeObject != null).Select(d => d.CubeTransform.rotation).ToArray();
 
     [Fact]
     public void StartShowsTheStartScreenWithoutAnAd()
@@ -80,8 +80,8 @@ public class JobTests
         for (int x = 0; x < 3; x++)
         for (int y = 0; y < 3; y++)
         for (int z = 0; z < 3; z++)
-            if (Cube.Data[x, y, z].Go != null)
-                Assert.True((Cube.Data[x, y, z].Tr.position - new Vector3(x - 1f, y - 1f, z - 1f)).magnitude < 1e-3f, $"piece at [{x}, {y}, {z}]");
+            if (Cube.Data[x, y, z].CubeObject != null)
+                Assert.True((Cube.Data[x, y, z].CubeTransform.position - new Vector3(x - 1f, y - 1f, z - 1f)).magnitude < 1e-3f, $"piece at [{x}, {y}, {z}]");
 
         var before = Rotations();
         Host.Drag(960, 700, 965, 700, false);

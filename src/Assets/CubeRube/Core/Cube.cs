@@ -22,15 +22,15 @@ namespace Assets.CubeRube.Core
         /// </summary>
         public static CubeData[,,] Data;
 
-        public static readonly Queue<Rq> RQueue = new Queue<Rq>();
-        public static readonly List<Rq> UndoList = new List<Rq>();
+        public static readonly Queue<Rotation> RQueue = new Queue<Rotation>();
+        public static readonly List<Rotation> UndoList = new List<Rotation>();
 
         private static float _tangle;
         private static readonly Camera Camera;
         private static readonly CameraOrbit CamO;
         private static GameObject _cubeRube;
         private static BoxCollider _collider;
-        private static Rq _rq;
+        private static Rotation _rq;
         public static bool IsActive;
         public static bool IsShuffled;
         public static bool IsSaved;
@@ -79,8 +79,8 @@ namespace Assets.CubeRube.Core
                         if (x > 0 && x < Size-1 && y > 0 && y < Size-1 && z > 0 && z < Size-1)
                             continue;
 
-                        UnityEngine.Object.Destroy(Data[x, y, z].Go.GetComponent<MeshFilter>().sharedMesh);
-                        UnityEngine.Object.Destroy(Data[x, y, z].Go);
+                        UnityEngine.Object.Destroy(Data[x, y, z].CubeObject.GetComponent<MeshFilter>().sharedMesh);
+                        UnityEngine.Object.Destroy(Data[x, y, z].CubeObject);
                     }
                     
                     Data = null;
@@ -126,9 +126,9 @@ namespace Assets.CubeRube.Core
 
                 count++;
 
-                var c = Data[x, y, z].Go = CreateCube(x, y, z);
-                var t = Data[x, y, z].Tr = c.transform;
-                var cmf = Data[x, y, z].Go.GetComponent<MeshFilter>();
+                var c = Data[x, y, z].CubeObject = CreateCube(x, y, z);
+                var t = Data[x, y, z].CubeTransform = c.transform;
+                var cmf = Data[x, y, z].CubeObject.GetComponent<MeshFilter>();
 
                 // Centres the cube on the origin: for size 3 the x positions are -1, 0 and 1.
                 t.position =
@@ -290,7 +290,7 @@ namespace Assets.CubeRube.Core
                 toIndex.Set(Size, Size, aCube.Z + 1);
             }
 
-            var rq = new Rq
+            var rq = new Rotation
             {
                 From = frIndex,
                 To = toIndex,
@@ -364,8 +364,8 @@ namespace Assets.CubeRube.Core
                 var ai = data.MfIndex;
 
                 // Transforms are reset before their matrices are copied into Cmb.
-                data.Tr.rotation = Rot;
-                data.Tr.position = data.StartPosition;
+                data.CubeTransform.rotation = Rot;
+                data.CubeTransform.position = data.StartPosition;
                 d[di.X, di.Y, di.Z] = data;
                 
                 CombinedCube.Cmb[ai].transform = CombinedCube.CmbMfs[ai].transform.localToWorldMatrix;
@@ -402,7 +402,7 @@ namespace Assets.CubeRube.Core
                 {
                     // q and -q are one orientation, as after a full circle of a layer, so the dot
                     // product is taken either sign.
-                    if (Mathf.Abs(Quaternion.Dot(d.Tr.rotation, Data[x, y, z].Tr.rotation)) <= 1f - Quaternion.kEpsilon)
+                    if (Mathf.Abs(Quaternion.Dot(d.CubeTransform.rotation, Data[x, y, z].CubeTransform.rotation)) <= 1f - Quaternion.kEpsilon)
                     {
                         isSolved = false;
                         // Breaks only the inner z loop; isSolved stays false, so the result is
@@ -476,7 +476,7 @@ namespace Assets.CubeRube.Core
                 var cube = Data[x, y, z];
                 // Rotates about an axis through the origin; the first argument acts as a point on
                 // the axis, and RPoint lies on that line.
-                cube.Tr.RotateAround(_rq.RPoint, _rq.RPoint, delta);
+                cube.CubeTransform.RotateAround(_rq.RPoint, _rq.RPoint, delta);
                 var ai = cube.MfIndex;
                 CombinedCube.Cmb[ai].transform = CombinedCube.CmbMfs[ai].transform.localToWorldMatrix;
             }

@@ -9,14 +9,14 @@ namespace Assets.CubeRube.Core
 	[System.Serializable]
 	public struct CubeData
 	{
-		public GameObject Go;
-		public Transform Tr;
+		public GameObject CubeObject;
+		public Transform CubeTransform;
 		public int MfIndex;
 		public Vector3 StartPosition;
 		public Int3 ArrayIndex;
 	}
 
-	public struct Rq
+	public struct Rotation
 	{
 		public Int3 From;
 		public Int3 To;
