@@ -45,7 +45,7 @@ namespace Assets.CubeRube.Core
         /// <summary>
         /// Identity rotation used when restoring pieces to their start pose.
         /// </summary>
-        private static readonly Quaternion Rot = Quaternion.Euler(0f, 0f, 0f);
+        private static readonly Quaternion Rot = Quaternion.identity;
 
         static Cube()
         {
