@@ -58,8 +58,6 @@ public class MainController : MonoBehaviour {
 	}
 
 	public void ShowScreen(Enums.ScreenState currentScreen) {
-        string className = currentScreen.ToString("F"); 
-
 		switch (currentScreen)
 		{
 		case Enums.ScreenState.StartScreen: 
@@ -152,7 +150,7 @@ public class MainController : MonoBehaviour {
         if (tex != null)
             Destroy(tex);
         tex = new Texture2D((int)shareWidth, (int)shareHeight, TextureFormat.RGB24, false);
-        tex.ReadPixels(new Rect((Screen.width - shareWidth) / 2, 0, (int)shareWidth, (int)shareHeight), 0, 0);
+        tex.ReadPixels(new Rect((Screen.width - shareWidth) / 2, 0, shareWidth, shareHeight), 0, 0);
         tex.Apply();
 
         shareMenu.SetActive(true);
