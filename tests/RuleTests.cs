@@ -3,7 +3,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on.</summary>
+/// <summary>The rules that play rests on.</summary>
 [Collection("scene")]
 public class RuleTests
 {

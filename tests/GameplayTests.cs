@@ -6,13 +6,13 @@ using Assets.CubeRube.Core;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, played as the player plays it.</summary>
+/// <summary>One test for each thing the player can do, played as the player plays it.</summary>
 [Collection("scene")]
-public class JobTests
+public class GameplayTests
 {
     private readonly Scene _scene;
 
-    public JobTests(Scene scene) => _scene = scene;
+    public GameplayTests(Scene scene) => _scene = scene;
 
     private static Quaternion[] Rotations() =>
         Cube.Data.Cast<CubeData>().Where(d => d.CubeObject != null).Select(d => d.CubeTransform.rotation).ToArray();
