@@ -28,6 +28,8 @@ public class GameplayTests
     [Fact]
     public void PlayOpensTheChooseScreenAndAnAdShowsOnEveryOtherScreenChange()
     {
+        // An ad that an earlier screen change asked for shows in the next frame, before counting.
+        Host.Frames(1);
         var shown = new[] { "Play", "Back", "Play", "Back" }
             .Select(label => Scene.Output(() => { Host.Tap(label); Host.Frames(1); }).Contains("ad: interstitial"))
             .ToArray();
